@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public partial class Ani_control_Summer : MonoBehaviour {
+	public GameObject popup;
 
 	// Update is called once per frame
 	void Update () {

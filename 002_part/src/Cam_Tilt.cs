@@ -338,6 +338,7 @@ public class Cam_Tilt : MonoBehaviour {
 					{
 						// The info popup cannot be opened once the page's mission is complete, and
 						// it is not restarted if it is already showing.
+						Popup = GameObject.FindWithTag("sceneInfo");
 						if(!isMissionComplete)
 						{
 							if(!Popup.renderer.enabled)
@@ -866,6 +867,7 @@ public class Cam_Tilt : MonoBehaviour {
 	//iTween이 끝난 후 동작
 	public void comptween()
 	{
+		completeAni = true;
 	}
 	
 	//page 넘기기	
