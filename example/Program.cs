@@ -23,7 +23,7 @@ public static class Program
 		Player.Frame();
 	}
 
-	// tap NAME, drag NAME TARGET, key KEY, wait SECONDS, send NAME MESSAGE, show NAME
+	// tap NAME, drag NAME TARGET, key KEY, wait SECONDS, send NAME MESSAGE, show NAME (position, turn, shown)
 	public static void Do(string line)
 	{
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -73,7 +73,7 @@ public static class Program
 			case "show":
 				GameObject shown = Find(rest);
 				if (shown == null) return;
-				Console.WriteLine(rest + ": " + shown.transform.position + (shown.renderer != null && shown.renderer.enabled ? " shown" : " hidden"));
+				Console.WriteLine(rest + ": " + shown.transform.position + " turned " + shown.transform.rotation.eulerAngles + (shown.renderer != null && shown.renderer.enabled ? " shown" : " hidden"));
 				break;
 			default:
 				Console.WriteLine("error: unknown command '" + words[0] + "'");
