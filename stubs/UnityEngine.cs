@@ -390,18 +390,25 @@ namespace UnityEngine
 		{
 			hit = new RaycastHit();
 			float nearest = float.MaxValue;
-			foreach (GameObject g in GameObject.scene)
+			foreach (Collider c in Colliders())
 			{
-				Collider c = g.collider;
-				if (c == null || !c.enabled) continue;
 				float enter = c.Enter(ray);
 				if (enter >= 0 && enter < nearest)
 				{
 					nearest = enter;
-					hit.transform = g.transform;
+					hit.transform = c.transform;
 				}
 			}
 			return hit.transform != null;
+		}
+
+		// The enabled colliders of the live objects.
+		internal static List<Collider> Colliders()
+		{
+			List<Collider> colliders = new List<Collider>();
+			foreach (GameObject g in GameObject.scene)
+				if (g.collider != null && g.collider.enabled) colliders.Add(g.collider);
+			return colliders;
 		}
 	}
 
@@ -540,9 +547,7 @@ namespace UnityEngine
 		// OnTriggerEnter to both objects when a collider starts to overlap a trigger collider.
 		static void Trigger()
 		{
-			List<Collider> colliders = new List<Collider>();
-			foreach (GameObject g in GameObject.scene)
-				if (g.collider != null && g.collider.enabled) colliders.Add(g.collider);
+			List<Collider> colliders = Physics.Colliders();
 			List<KeyValuePair<Collider, Collider>> now = new List<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
