@@ -420,8 +420,10 @@ namespace UnityEngine
 		public static bool touching;
 		public static List<KeyCode> keys = new List<KeyCode>();
 		internal static bool down;
+		internal static List<KeyCode> held = new List<KeyCode>();
 
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !held.Contains(key); }
 		public static bool GetMouseButton(int button) { return touching; }
 		public static bool GetMouseButtonDown(int button) { return down; }
 	}
@@ -525,6 +527,7 @@ namespace UnityEngine
 
 			Trigger();
 			Object.DestroyPending();
+			Input.held = new List<KeyCode>(Input.keys);
 
 			if (Application.loading >= 0)
 			{

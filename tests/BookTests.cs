@@ -211,7 +211,9 @@ public class BookTests
 	public void SummerKeysMakeAPopupAndRemoveTheAnt()
 	{
 		TurnTo(3);
-		Run("key E");
+		Input.keys.Add(KeyCode.E);
+		Run("wait 0.2");
+		Input.keys.Remove(KeyCode.E);
 		GameObject[] popups = GameObject.FindGameObjectsWithTag("Finish");
 		Assert.Single(popups);
 		Assert.Equal(GameObject.Find("Summer_control").transform.position, popups[0].transform.position);

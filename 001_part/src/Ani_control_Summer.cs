@@ -5,8 +5,8 @@ public partial class Ani_control_Summer : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		// GetKey is true every frame the key is held, so one popup spawns per frame.
-		if (Input.GetKey (KeyCode.E)) {
+		// GetKeyDown is true only on the frame the key goes down, so one press spawns one popup.
+		if (Input.GetKeyDown (KeyCode.E)) {
 			Instantiate(popup,transform.position,transform.rotation);
 		}
 		

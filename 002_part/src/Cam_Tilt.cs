@@ -297,6 +297,9 @@ public class Cam_Tilt : MonoBehaviour {
 		RaycastHit buttonHit = new RaycastHit();
 		RaycastHit hit = new RaycastHit();
 		
+		// The info button is shown on the game pages only, from the frame the page is reached.
+		ui_info.renderer.enabled = (nNow == 3 || nNow == 5 || nNow == 7);
+		
 		//turn.. backward check.
 		if(Input.GetMouseButton(0))
 		{
