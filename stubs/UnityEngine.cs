@@ -115,14 +115,6 @@ namespace UnityEngine
 			return (T)AddComponent(typeof(T));
 		}
 
-		public Component AddComponent(string className)
-		{
-			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-				foreach (Type type in assembly.GetTypes())
-					if (type.Name == className && typeof(Component).IsAssignableFrom(type)) return AddComponent(type);
-			return null;
-		}
-
 		Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type);

@@ -120,7 +120,7 @@ public class Cam_Tilt : MonoBehaviour {
 		Camera.main.GetComponent<CameraRotate>().enabled = false;
 
 		// BGM 재생
-		audioBgmSrc = gameObject.AddComponent("AudioSource") as AudioSource;
+		audioBgmSrc = gameObject.AddComponent<AudioSource>();
 		audioBgmSrc.clip = audioBgmClip;
 		audioBgmSrc.loop = true;
 		audioBgmSrc.playOnAwake = true;
@@ -140,7 +140,7 @@ public class Cam_Tilt : MonoBehaviour {
 		readtome = true;
 		completeAni = false;
 		
-		//Autumn
+		//Summer
 		move_summ_bskt_up = true;
 		move_summ_bskt_down = true;
 		move_summ_candy_up = true;
@@ -155,6 +155,7 @@ public class Cam_Tilt : MonoBehaviour {
 		moving_summ_lollipop = false;
 		moving_summ_violin = false;
 
+		//Autumn
 		move_autm_acorn = true;
 		move_autm_nut_up = true; 
 		move_autm_nut_down = true;
@@ -222,7 +223,7 @@ public class Cam_Tilt : MonoBehaviour {
 		GameLogic_Autumn.PlayerScore = 0;
 		GameLogic_Autumn.isPlay = true;
 
-		//Autumn
+		//Summer
 		move_summ_bskt_up = true;
 		move_summ_bskt_down = true;
 		move_summ_candy_up = true;
@@ -237,6 +238,7 @@ public class Cam_Tilt : MonoBehaviour {
 		moving_summ_lollipop = false;
 		moving_summ_violin = false;
 		
+		//Autumn
 		move_autm_acorn = true;
 		move_autm_nut_up = true; 
 		move_autm_nut_down = true;
@@ -391,11 +393,9 @@ public class Cam_Tilt : MonoBehaviour {
 				// on release.
 				if(Input.GetMouseButtonDown(0))
 				{
+					if(!hitInfo)
 					{
-						if(!hitInfo)
-						{
-							DestroyPopUp();
-						}
+						DestroyPopUp();
 					}
 				}
 				
@@ -469,9 +469,7 @@ public class Cam_Tilt : MonoBehaviour {
 							
 							// Grabbing this item pushes it 3.4 along z, for example z = 1.0
 							// becomes 4.4. The other items shifted on grab use 6.5, 2.98 and 0.6.
-							Vector3 temp = new Vector3(currTarget.transform.position.x, currTarget.transform.position.y, currTarget.transform.position.z);
-							temp.z += 3.4f;
-							currTarget.position = temp;
+							currTarget.position += new Vector3(0f, 0f, 3.4f);
 						}
 					}
 					else if(hitname == "summ_violin")
@@ -487,9 +485,7 @@ public class Cam_Tilt : MonoBehaviour {
 						{
 							obj_summ_lollipop = GameObject.FindWithTag("summ_lollipop");
 							
-							Vector3 temp = new Vector3(currTarget.transform.position.x, currTarget.transform.position.y, currTarget.transform.position.z);
-							temp.z += 6.5f;
-							currTarget.position = temp;
+							currTarget.position += new Vector3(0f, 0f, 6.5f);
 						}
 					}
 					else if(hitname == "summ_bskt_down")
@@ -498,9 +494,7 @@ public class Cam_Tilt : MonoBehaviour {
 						{
 							obj_summ_bskt_down = GameObject.FindWithTag("summ_bskt_down");
 							
-							Vector3 temp = new Vector3(currTarget.transform.position.x, currTarget.transform.position.y, currTarget.transform.position.z);
-							temp.z += 2.98f;
-							currTarget.position = temp;
+							currTarget.position += new Vector3(0f, 0f, 2.98f);
 						}
 					}
 					
@@ -517,9 +511,7 @@ public class Cam_Tilt : MonoBehaviour {
 						{
 							obj_autm_nut_up = GameObject.FindWithTag("autm_nut_up");	
 							
-							Vector3 temp = new Vector3(currTarget.transform.position.x, currTarget.transform.position.y, currTarget.transform.position.z);
-							temp.z += 0.6f;
-							currTarget.position = temp;
+							currTarget.position += new Vector3(0f, 0f, 0.6f);
 						}
 					}
 					else if(hitname == "autm_nut_down")
