@@ -52,7 +52,7 @@ public class BookTests
 	static readonly string[] autumn = { "autm_acorn", "autm_nut_up", "autm_nut_down", "autm_cheese", "autm_grain" };
 	static readonly string[] winterAnt = { "wnt_ant_acorn", "wnt_ant_cheese", "wnt_ant_muffler", "wnt_ant_nut" };
 
-	// The jobs
+	// What the book does
 
 	[Fact]
 	public void OpeningTheBookPlaysMusicShowsTheAdAndTiltsTheCamera()
@@ -227,7 +227,7 @@ public class BookTests
 		Assert.Contains("Pressed", Run("send Forward_ui ButtonPressed"));
 	}
 
-	// The rules the jobs rest on
+	// The rules beneath it
 
 	[Fact]
 	public void TapDuringAFlipIsIgnoredAndTurningIsNotLockedAfter()
